@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class NoAds : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}
