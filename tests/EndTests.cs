@@ -29,7 +29,9 @@ public class EndTests : Stage
 		var g = LoadGame(Build);
 		Frame();
 		Assert.False(g.Cog.GetComponent<SpriteRenderer>().enabled);
-		Host.Run(3);
+		Host.Run(1.5f);
+		Assert.InRange(music.volume, 0.1f, 0.9f);
+		Host.Run(1.5f);
 		Assert.Equal(0, music.volume);
 		Host.Run(4.5f);
 		Assert.Equal(1, text.color.a);

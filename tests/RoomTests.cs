@@ -228,6 +228,7 @@ public class RoomTests : Stage
 		Assert.Equal(1, Count("PlayOneShot got"));
 		Assert.Equal(99.9f, g.Camera.transform.position.x, 3);
 		Assert.Equal(g.Hall.GetComponent<Room>(), g.Cameras.ActiveRoom);
+		Assert.False(g.Cog.GetComponent<BoxCollider2D>().enabled);
 		Assert.True(g.Cameras.IsMovementEnabled);
 		Assert.Equal(1, g.Hints.CoinsFound);
 		Assert.Equal(1, g.Hints.AvailableCoins);

@@ -19,7 +19,8 @@ namespace UnityEngine
 		internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		internal static bool mouseDown, mouseUp;
 		static GameObject clicked;
-		internal static string activeScene, sceneToLoad;
+		internal static string activeScene;
+		static string sceneToLoad;
 		static bool loading, inFrame;
 		internal static int frameCount;
 		internal static double time;

@@ -92,9 +92,10 @@ namespace UnityEngine
 		public static int Range(int min, int max) => max > min ? source.Next(min, max) : min;
 
 		/// <summary>The float overload includes max.</summary>
-		public static float Range(float min, float max) => min + (float)source.NextDouble() * (max - min);
+		public static float Range(float min, float max) => min + value * (max - min);
 
-		public static float value => (float)source.NextDouble();
+		/// <summary>0 to 1, both included.</summary>
+		public static float value => source.Next((1 << 24) + 1) / (float)(1 << 24);
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
