@@ -166,7 +166,7 @@ namespace UnityEngine
 		{
 			if (!scenes.TryGetValue(name, out var build))
 				throw new ArgumentException("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
-			foreach (var root in objects.Where(o => o.transform.parent is null).ToArray()) DestroyNow(root);
+			foreach (var root in SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects()) DestroyNow(root);
 			activeScene = name;
 			loading = true;
 			try
