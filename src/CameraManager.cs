@@ -66,6 +66,7 @@ public class CameraManager : Singleton<CameraManager> {
 
     public void EnableMovement() {
         canMove = true;
+        _isShowHourglass = false;
     }
 
     public bool IsMovementEnabled { get { return canMove; } }

@@ -42,6 +42,8 @@ public class PuzzleTests : Stage
 		Active(false, wall);
 		Active(true, stairs);
 		Sent("Game:LibraryMiniGame:Finished");
+		Host.Run(3);
+		Assert.Equal(1, PlayerPrefs.GetInt("SaveState:Stairs"));
 	}
 
 	[Fact]
