@@ -76,9 +76,10 @@ public class HintsSystem : Singleton<HintsSystem> {
     void PerformStateSave() {
         PlayerPrefs.SetInt("SaveSate-Hints-AvailableCoins", AvailableCoins);
         PlayerPrefs.SetInt("SaveSate-Hints-CoinsFound", CoinsFound);
-        // The count is saved per stage name, so stages keep separate hint progress. This throws if
-        // every stage is complete and CurrentStage is null.
-        PlayerPrefs.SetInt("SaveSate-Hints-Stage" + CurrentStage.Name + "-Count", currentRevealedHints);
+        // The count is saved per stage name, so stages keep separate hint progress. Once every
+        // stage is complete, CurrentStage is null and there is no count to save.
+        if (CurrentStage != null)
+            PlayerPrefs.SetInt("SaveSate-Hints-Stage" + CurrentStage.Name + "-Count", currentRevealedHints);
 
         PlayerPrefs.SetString("SaveSate-Hints-ReturnTo", ReturnTo);
     }
@@ -89,20 +90,21 @@ public class HintsSystem : Singleton<HintsSystem> {
         while (CurrentStage != null
             && CurrentStage.CompleteConditions.Object.activeSelf == CurrentStage.CompleteConditions.IsActive) {
             currentStageIndex++;
-            currentRevealedHints = PlayerPrefs.GetInt("SaveSate-Hints-Stage" + CurrentStage.Name + "-Count", 0);
+            currentRevealedHints = CurrentStage == null ? 0 : PlayerPrefs.GetInt("SaveSate-Hints-Stage" + CurrentStage.Name + "-Count", 0);
         }
+        var hints = CurrentStage != null ? CurrentStage.Hints : new string[0];
 
         var text = "";
         // Revealed hints are capped at the stage's hint count. The text "\n" in serialized strings
         // becomes a real newline.
-        for (var i = 0; i < Math.Min(currentRevealedHints, CurrentStage.Hints.Length); i++) {
-            text += "<color=navy>Hint " + (i + 1) + ":</color> " + CurrentStage.Hints[i].Replace("\\n", Environment.NewLine) + Environment.NewLine + Environment.NewLine;
+        for (var i = 0; i < Math.Min(currentRevealedHints, hints.Length); i++) {
+            text += "<color=navy>Hint " + (i + 1) + ":</color> " + hints[i].Replace("\\n", Environment.NewLine) + Environment.NewLine + Environment.NewLine;
         }
         hintsTxt.text = text;
         availableCoinsTxt.text = AvailableCoins.ToString();
         foundCoinsTxt.text = "Total Coins Found: <color=yellow>" + CoinsFound + "</color>/<color=yellow>" + totalCoinsInGame + "</color>";
 
-        if (currentRevealedHints < CurrentStage.Hints.Length) {
+        if (currentRevealedHints < hints.Length) {
             buyHintTxt.text = "Unlock New Hint?";
             buyHintBtn.SetActive(true);
         } else {

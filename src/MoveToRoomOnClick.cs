@@ -50,7 +50,8 @@ public class MoveToRoomOnClick : MonoBehaviour
                 SoundManager.Play(sound);
             }
 
-            SendEvent();
+            if (sendEvent)
+                SendEvent();
             // This only flags a save. StateSaver writes it later in LateUpdate, after the toggles
             // above have been applied.
             StateSaver.ForceSave();

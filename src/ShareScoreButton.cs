@@ -122,7 +122,7 @@ public class ShareScoreButton : MonoBehaviour
     void Save_Screenshot(Texture2D screenshot)
     {
         // The timestamp in the name keeps each saved shot from overwriting the last.
-        string date_time = System.DateTime.Now.ToString("dd-MM-yyyy_HH:mm:ss");
+        string date_time = System.DateTime.Now.ToString("dd-MM-yyyy_HH-mm-ss");
         string sshot_Path = Application.persistentDataPath + "/" + date_time + "_" + ScreenshotName;
         File.WriteAllBytes(sshot_Path, screenshot.EncodeToPNG());
         StartCoroutine(DelayedShare_Image(sshot_Path));

@@ -33,6 +33,7 @@ public class HintsTests : Stage
 		Assert.Equal("No More Hints...", g.BuyHintText.text);
 		Active(false, g.BuyHint);
 
+		g.Stage2Done.SetActive(true);
 		Frame(g.Back);
 		Assert.Equal(g.Hall.GetComponent<Room>(), g.Cameras.ActiveRoom);
 		Active(true, g.HintButton, g.Items);

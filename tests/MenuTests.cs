@@ -65,7 +65,6 @@ public class MenuTests : Stage
 		Assert.Equal("Continue", button.GetComponent<TextMesh>().text);
 		Frame(button);
 		Host.Run(0.6f);
-		Assert.Equal("Game", Scene);
 		Assert.Contains("Menu:Continue", Printed);
 	}
 

@@ -16,7 +16,7 @@ public class RoomTests : Stage
 			open = Obj("Open", g.Start, false);
 			door = Button("Door", g.Start);
 			door.Add<MoveToRoomOnClick>("targetRoom", g.Hall.transform, "withItem", key, "toDisable", new[] { closed }, "toEnable", new[] { open },
-				"sound", Clip("creak"));
+				"sound", Clip("creak"), "sendEvent", true);
 		});
 		Frame();
 		Frame(door);
@@ -52,7 +52,7 @@ public class RoomTests : Stage
 			stick = Obj("StickItem", g.Items);
 			stick.AddComponent<Item>();
 			door = Button("Door", g.Start);
-			door.Add<MoveToRoomOnClick>("targetRoom", g.Hall.transform, "instant", true, "toDisable", new GameObject[0], "toEnable", new GameObject[0]);
+			door.Add<MoveToRoomOnClick>("targetRoom", g.Hall.transform, "instant", true, "toDisable", new GameObject[0], "toEnable", new GameObject[0], "sendEvent", true);
 			hourglass = Obj("Hourglass").AddComponent<SpriteRenderer>();
 			hourglass.gameObject.AddComponent<Hourglass>();
 		});
