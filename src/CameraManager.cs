@@ -126,7 +126,7 @@ public class CameraManager : Singleton<CameraManager> {
         PlayerPrefs.SetFloat("SaveSate-Camera-Y", transform.position.y);
         PlayerPrefs.SetFloat("SaveSate-Camera-Z", transform.position.z);
         PlayerPrefs.SetInt("SaveSate-Camera-CanMove", canMove ? 1 : 0);
-        PlayerPrefs.SetString("SaveSate-Camera-Room", !!activeRoomTransform ? activeRoomTransform.gameObject.name : "Start");
+        PlayerPrefs.SetString("SaveSate-Camera-Room", activeRoomTransform ? activeRoomTransform.gameObject.name : "Start");
     }
 
     Transform activeRoomTransform;

@@ -19,7 +19,7 @@ public class Item : MonoBehaviour {
     [SerializeField]
     GameObject obtainedFrom;
 
-    public bool IsObtained { get { return !!obtainedFrom; } }
+    public bool IsObtained { get { return obtainedFrom; } }
     
     void OnEnable() {
         // No sound or animation plays while state is restored at startup or when returning from
@@ -53,7 +53,7 @@ public class Item : MonoBehaviour {
 
     void OnDisable() {
         // Leaving for the hints room disables the item bar, and that must not play removal sounds.
-        if (!!Singleton<HintButton>.Instance.GoingToHints)
+        if (Singleton<HintButton>.Instance.GoingToHints)
             return;
 
         SoundManager.Play(disableSound);
