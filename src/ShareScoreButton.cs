@@ -50,9 +50,7 @@ public class ShareScoreButton : MonoBehaviour
     
     void OnMouseDown()
     {
-        string text;
-        text = "I managed to escape! What about you? Try Escape Lala: https://selvelio.com/EscapeLala";
-        ShareScreenshotWithText(text);
+        ShareScreenshotWithText("I managed to escape! What about you? Try Escape Lala: https://selvelio.com/EscapeLala");
     }
     
     /// <summary>

@@ -86,8 +86,7 @@ public class StateSaver : MonoBehaviour
     {
         var objName = name + t.gameObject.name;
         var activeSelf = t.gameObject.activeSelf;
-        bool cachedActiveSelf = default;
-        if (!_cache.TryGetValue(objName, out cachedActiveSelf) || cachedActiveSelf != activeSelf)
+        if (!_cache.TryGetValue(objName, out var cachedActiveSelf) || cachedActiveSelf != activeSelf)
         {
             PlayerPrefs.SetInt(objName, activeSelf ? 1 : 0);
             _cache[objName] = activeSelf;
