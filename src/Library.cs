@@ -64,9 +64,9 @@ public class Library : MonoBehaviour
 
         SoundManager.Play(_bookInSound);
 
-        foreach (var targetBook in inBooks)
+        foreach (var inBook in inBooks)
         {
-            targetBook.SetActive(true);
+            inBook.SetActive(true);
         }
         foreach (var outBook in outBooks)
         {

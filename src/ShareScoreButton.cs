@@ -153,11 +153,10 @@ public class ShareScoreButton : MonoBehaviour
 
     private void NativeShare_Image(string screenShotPath)
     {
-        string text = "";
-        string subject = "";
+        string url = "";
+        string subject = "Test subject.";
         string title = "Select sharing app";
 
-        text = "Test subject.";
-        NativeShare.Share("Test text", screenShotPath, subject, text, "image/png", true, title);
+        NativeShare.Share("Test text", screenShotPath, url, subject, "image/png", true, title);
     }
 }
