@@ -20,8 +20,8 @@ public class Awaking : MonoBehaviour
 		}
 		else
 		{
-			top.transform.localScale = new Vector3(1f, 1f, 1f);
-			bottom.transform.localScale = new Vector3(1f, 1f, 1f);
+			top.transform.localScale = Vector3.one;
+			bottom.transform.localScale = Vector3.one;
 			
 			var seq = DOTween.Sequence();
 			// Only on the first run the eyes half-close to 0.8 and reopen before fully opening:
